@@ -1,0 +1,45 @@
+// Stand-in for the BepInEx mod loader's plug-in base and logging.
+using System;
+using System.Reflection;
+using BepInEx.Logging;
+using UnityEngine;
+
+namespace BepInEx
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class BepInPlugin : Attribute
+    {
+        public BepInPlugin(string GUID, string Name, string Version)
+        {
+            this.Name = Name;
+        }
+        public string Name { get; }
+    }
+    public class BaseUnityPlugin : MonoBehaviour
+    {
+        protected BaseUnityPlugin()
+        {
+            Logger = new(GetType().GetCustomAttribute<BepInPlugin>().Name);
+        }
+        protected ManualLogSource Logger { get; }
+    }
+}
+namespace BepInEx.Logging
+{
+    public class ManualLogSource
+    {
+        private readonly string sourceName;
+        public ManualLogSource(string sourceName)
+        {
+            this.sourceName = sourceName;
+        }
+        public void LogInfo(object data)
+        {
+            Console.WriteLine("[Info   :" + sourceName + "] " + data);
+        }
+        public void LogWarning(object data)
+        {
+            Console.WriteLine("[Warning:" + sourceName + "] " + data);
+        }
+    }
+}
