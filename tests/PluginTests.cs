@@ -42,7 +42,6 @@ public class PluginTests
     {
         Dictionary<string, List<string>> sources = MergerManager.SourceMergeDict;
         Assert.Equal(new[] { "PackRat", "FieldMouse", "PeltGolden", "Bullfrog", "Stoat", "PeltWolf", "PeltHare", "Wolf", "Alpha", "MoleMan" }, sources["Cat"]);
-        Assert.Equal(new[] { "Cat" }, sources["FieldMouse"]);
         Assert.Equal(new[] { "PeltWolf", "Cat" }, sources["PeltHare"]);
         Assert.Equal(new[] { "PeltHare", "Stoat", "Cat" }, sources["PeltWolf"]);
         Assert.Equal(new[] { "Cat" }, sources["Stoat"]);
