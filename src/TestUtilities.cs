@@ -22,7 +22,7 @@ namespace MycoMerger.util
             AddTestDecks();
             AddTestRegion();
             AddTestMycoMerges();
-            Plugin.Log.LogInfo("Plugin MycoMerger 1.0.1 [TEST BUILD] is loaded!");
+            Plugin.Log.LogInfo("Plugin " + Plugin.PluginName + " " + Plugin.PluginVersion + " [TEST BUILD] is loaded!");
         }
         public static void AddTestRegion()
         {
@@ -50,7 +50,7 @@ namespace MycoMerger.util
             testDeck.cards = new List<CardInfo>() { CardLoader.GetCardByName("Cat"), CardLoader.GetCardByName("Cat"), CardLoader.GetCardByName("sample_Eight_Bears2"),
                 CardLoader.GetCardByName("BrameLor_RemarkRaccoon"), CardLoader.GetCardByName("FieldMouse"), CardLoader.GetCardByName("FieldMouse") };
             // The deck is registered under the mod's plugin id.
-            StarterDeckManager.Add("bramelor.inscryption.mycomerger", testDeck);
+            StarterDeckManager.Add(Plugin.PluginGuid, testDeck);
         }
         public static void AddTestMycoMerges()
         {
