@@ -32,7 +32,6 @@ namespace MycoMerger.util
             testRegion.encounters.Clear();
             // Set default predefined Nodes
             List<NodeData> nodeDataList = new();
-            nodeDataList.Clear();
             nodeDataList.Add(new DuplicateMergeNodeData { position = new Vector2(0.315f, 0.650f) });
             nodeDataList.Add(new CardChoicesNodeData { position = new Vector2(0.435f, 0.640f), choicesType = CardChoicesType.Random } );
             nodeDataList.Add(new TradePeltsNodeData { position = new Vector2(0.565f, 0.660f) });
